@@ -2,7 +2,6 @@ using System;
 using System.Data; 
 
 
-using CodeF.Security; 
 using BRATEZA.GlobalSettings; 
 using BRATEZA.DataStorage; 
 using BRATEZA.ResourceHandler; 
@@ -215,14 +214,19 @@ namespace BRATEZA.DataBaseManager
 					}
 				case DataType.tblActivityLogSize:
 					{
-						m_oSQLServerCommand = new System.Data.SqlClient.SqlCommand("NET_GetAllFields", 
-							m_oSQLServerConnection);
-						m_oSQLServerCommand.CommandType = System.Data.CommandType.StoredProcedure;
-						System.Data.SqlClient.SqlParameter param;
-						param = m_oSQLServerCommand.Parameters.Add("@tablename",System.Data.SqlDbType.NVarChar,100);
-						param.Value = "tblActivityLogSize";
-						m_oSQLServerDataAdapter = new System.Data.SqlClient.SqlDataAdapter(m_oSQLServerCommand);
-						nRecords = m_oSQLServerDataAdapter.Fill(pDataSet);
+						if(CGlobalSettings.DBTypeSQL)
+						{
+							m_oSQLServerCommand = new System.Data.SqlClient.SqlCommand("NET_GetAllFields", 
+								m_oSQLServerConnection);
+							m_oSQLServerCommand.CommandType = System.Data.CommandType.StoredProcedure;
+							System.Data.SqlClient.SqlParameter param;
+							param = m_oSQLServerCommand.Parameters.Add("@tablename",System.Data.SqlDbType.NVarChar,100);
+							param.Value = "tblActivityLogSize";
+							m_oSQLServerDataAdapter = new System.Data.SqlClient.SqlDataAdapter(m_oSQLServerCommand);
+							nRecords = m_oSQLServerDataAdapter.Fill(pDataSet);
+						}
+						else
+							str = "SELECT * FROM tblActivityLogSize";
 						pData = CActivityLogSize.Create();
 						break;
 					}

@@ -841,13 +841,13 @@ namespace BRATEZA.DataBaseManager
 
                 if (bLocalDB)
                 {
-                    ExecuteNonQueryLocal(sSQL);
+                    nRecordsAffected = ExecuteNonQueryLocal(sSQL);
                 }
                 else
                 {
                     if (!GlobalSettings.CGlobalSettings.DBTypeSQL)
                     {
-                        ExecuteNonQuery(sSQL);
+                        nRecordsAffected = ExecuteNonQuery(sSQL);
                     }
                     else
                     {

@@ -2,11 +2,9 @@ using System;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data;
-using BRATEZA.UTIL;
 using System.Collections;
 using System.ComponentModel;
 using System.Security.Cryptography;
-using OEM;
 
 using System.Windows.Forms.VisualStyles;
 
@@ -240,7 +238,7 @@ namespace BRATEZA.DataBaseManager
                     break;
                 
                 case DataType.UserGrp_PnlActs_Skd:
-                    strQuery = "DELETE FROM UserGrp_PnlActs_Skd_Relation WHERE UsergrpPnlAcctsId = " + oCondition[0].ToString() + "AND SkdID = " + oCondition[1].ToString();
+                    strQuery = "DELETE FROM UserGrp_PnlActs_Skd_Relation WHERE UsergrpPnlAcctsId = " + oCondition[0].ToString() + " AND SkdID = " + oCondition[1].ToString();
                     break;
 
                 case DataType.UserGrp_PnlActs_Delete_For_Panel:
@@ -275,7 +273,7 @@ namespace BRATEZA.DataBaseManager
                     break;
                 
                 case DataType.Update_Temp_UserGrp_PnlActs_Skd:
-                    strQuery = "DELETE FROM Temp_UserGrp_PnlActs_Skd WHERE UsergrpPnlAcctsId = " + oCondition[0].ToString() + "AND SkdID = " + oCondition[1].ToString();
+                    strQuery = "DELETE FROM Temp_UserGrp_PnlActs_Skd WHERE UsergrpPnlAcctsId = " + oCondition[0].ToString() + " AND SkdID = " + oCondition[1].ToString();
                     break;
 
                 case DataType.Datalock:

@@ -36,7 +36,7 @@ namespace BRATEZA.DataBaseManager
                             sSQLInsert = "INSERT INTO TimeWindows ( [GUID],Name, Description, " +
                                 "StartTime, StopTime,Type,Status,DayOfWeek) VALUES ('" +
                                 tw.GUID + "','" + 
-                                tw.WindowName.Replace("'","''") + "',' " + tw.Description.Replace("'","''") + "',' " +
+                                tw.WindowName.Replace("'","''") + "','" + tw.Description.Replace("'","''") + "','" +
                                 tw.StartTime.ToString(TIME_FORMATTER) +
                                 "', '" + (tw.EndTime.ToString(TIME_FORMATTER)) + "', " +
                                 tw.Type.ToString()+ ", " + tw.Status.ToString() + ", " + tw.DayOfWeek.ToString() +
@@ -270,7 +270,7 @@ namespace BRATEZA.DataBaseManager
                         BRATEZA.DataStorage.COperatorData opData = (BRATEZA.DataStorage.COperatorData)oRecord;
                         String sBuiltin = "";
                 		
-                        if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.Database) == "Access")
+                        if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.DatabaseType) == "Access")
                         {
                             if(opData.Builtin == true)
                                 sBuiltin = "Yes";
@@ -558,7 +558,7 @@ namespace BRATEZA.DataBaseManager
                         BRATEZA.DataStorage.CHolidayData holiday = (BRATEZA.DataStorage.CHolidayData)oRecord;
 						String yearlyRecursion = "";
 
-						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.Database) == "Access")
+						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.DatabaseType) == "Access")
 						{
 							yearlyRecursion = holiday.YearlyRecursionStr;
 						}
@@ -592,7 +592,7 @@ namespace BRATEZA.DataBaseManager
                         BRATEZA.DataStorage.CScheduleData schedule = (BRATEZA.DataStorage.CScheduleData)oRecord;
 						String singleSlot = "";
 
-						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.Database) == "Access")
+						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.DatabaseType) == "Access")
 						{
 							singleSlot = schedule.SingleSlotStr;
 						}
@@ -683,7 +683,7 @@ namespace BRATEZA.DataBaseManager
                         string enabled = "";
                         System.Collections.ArrayList arr = (System.Collections.ArrayList)oRecord;
 
-						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.Database) == "Access")
+						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.DatabaseType) == "Access")
 						{
 							enabled = arr[4].ToString();
 						}
@@ -798,7 +798,7 @@ namespace BRATEZA.DataBaseManager
                         string enabled = "";
                         System.Collections.ArrayList arr = (System.Collections.ArrayList)oRecord;
 
-						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.Database) == "Access")
+						if(BRATEZA.GlobalSettings.CGlobalSettings.GetFolderValue(BRATEZA.GlobalSettings.FolderType.DatabaseType) == "Access")
 						{
 							enabled = arr[4].ToString();
 						}
@@ -955,7 +955,7 @@ namespace BRATEZA.DataBaseManager
             }
             catch(Exception e)
             {				
-                BRATEZA.ExceptionHandler.CErrorLog.GetInstance().ShowMessage(e);
+                CErrorLog.GetInstance().ShowMessage(e);
             }
 		}
 

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Collections;
 using BRATEZA.ExceptionHandler;
-using BRATEZA.UTIL;
+using BRATEZA.ResourceHandler;
 using BRATEZA.GlobalSettings;
 using BRATEZA.Encryption;
 using BRATEZA.DataStorage;
@@ -343,7 +343,7 @@ namespace BRATEZA.DataBaseManager
             // Access databases use the PC's own date format. Every other database uses a fixed
             // month/day/year format. The quoted '/' and ':' are emitted literally, so a culture
             // whose date separator is '.' still produces slashes.
-            if (CGlobalSettings.GetFolderValue(FolderType.DB_DIRECTORY) == "Access")
+            if (CGlobalSettings.GetFolderValue(FolderType.DatabaseType) == "Access")
             {
                 DATE_FORMATTER = CUtility.GetPCDateTimeFormat();
             }
@@ -534,6 +534,7 @@ namespace BRATEZA.DataBaseManager
         }
         public void Display() 
         {
+            this.ShowDialog();
         }
         /// <summary>
         /// Creates the dialog on first use. If construction throws, the field is left null so the
