@@ -175,9 +175,9 @@ namespace System.Data.OleDb
             }
             sText = Regex.Replace(sText, @"#([^#]*)#", oMatch =>
             {
-                DateTime oDate;
-                return TryParseDate(oMatch.Groups[1].Value, true, out oDate)
-                    ? "'" + oDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
+                DateTime dDate;
+                return TryParseDate(oMatch.Groups[1].Value, true, out dDate)
+                    ? "'" + dDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
                     : oMatch.Value;
             });
             sText = Regex.Replace(sText, @"\b(Yes|No)\b", oMatch =>
@@ -200,14 +200,14 @@ namespace System.Data.OleDb
         /// Reads a date as Access does: a bare time is on 1899-12-30. With bUsOnly only the US
         /// (invariant) form is tried, as for #...# literals; otherwise the PC's culture comes first.
         /// </summary>
-        internal static bool TryParseDate(string sText, bool bUsOnly, out DateTime oDate)
+        internal static bool TryParseDate(string sText, bool bUsOnly, out DateTime dDate)
         {
             DateTimeStyles eStyles = DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.NoCurrentDateDefault;
-            bool bParsed = (!bUsOnly && DateTime.TryParse(sText, CultureInfo.CurrentCulture, eStyles, out oDate))
-                || DateTime.TryParse(sText, CultureInfo.InvariantCulture, eStyles, out oDate);
-            if (bParsed && oDate.Year == 1)
+            bool bParsed = (!bUsOnly && DateTime.TryParse(sText, CultureInfo.CurrentCulture, eStyles, out dDate))
+                || DateTime.TryParse(sText, CultureInfo.InvariantCulture, eStyles, out dDate);
+            if (bParsed && dDate.Year == 1)
             {
-                oDate = new DateTime(1899, 12, 30).Add(oDate.TimeOfDay);
+                dDate = new DateTime(1899, 12, 30).Add(dDate.TimeOfDay);
             }
             return bParsed;
         }
@@ -224,11 +224,11 @@ namespace System.Data.OleDb
         /// </summary>
         public override int Compare(string sLeft, string sRight)
         {
-            DateTime oLeft;
-            DateTime oRight;
-            if (OleDbCommand.TryParseDate(sLeft, false, out oLeft) && OleDbCommand.TryParseDate(sRight, false, out oRight))
+            DateTime dLeft;
+            DateTime dRight;
+            if (OleDbCommand.TryParseDate(sLeft, false, out dLeft) && OleDbCommand.TryParseDate(sRight, false, out dRight))
             {
-                return oLeft.CompareTo(oRight);
+                return dLeft.CompareTo(dRight);
             }
             return string.CompareOrdinal(sLeft, sRight);
         }
@@ -327,12 +327,12 @@ namespace System.Data.OleDb
             using (SqliteCommand oCommand = SelectCommand.CreateSqliteCommand())
             using (SqliteDataReader oReader = oCommand.ExecuteReader())
             {
-                bool[] bIsDate = new bool[oReader.FieldCount];
+                bool[] abIsDate = new bool[oReader.FieldCount];
                 for (int iColumn = 0; iColumn < oReader.FieldCount; iColumn++)
                 {
                     string sDeclared = (oReader.GetDataTypeName(iColumn) ?? "").ToUpperInvariant();
-                    bIsDate[iColumn] = sDeclared.Contains("DATE") || sDeclared.Contains("TIME");
-                    Type oType = bIsDate[iColumn] ? typeof(DateTime) : oReader.GetFieldType(iColumn);
+                    abIsDate[iColumn] = sDeclared.Contains("DATE") || sDeclared.Contains("TIME");
+                    Type oType = abIsDate[iColumn] ? typeof(DateTime) : oReader.GetFieldType(iColumn);
                     oType = oType == typeof(long) ? typeof(int) : oType == typeof(decimal) ? typeof(double) : oType;
                     string sName = oReader.GetName(iColumn);
                     for (int iSuffix = 1; oTable.Columns.Contains(sName); iSuffix++)
@@ -347,10 +347,10 @@ namespace System.Data.OleDb
                     for (int iColumn = 0; iColumn < oValues.Length; iColumn++)
                     {
                         // Mono.Data.Sqlite's own DATETIME reading only takes ISO text, so dates are parsed here.
-                        DateTime oDate;
-                        string sText = bIsDate[iColumn] && !oReader.IsDBNull(iColumn) ? oReader.GetString(iColumn) : null;
+                        DateTime dDate;
+                        string sText = abIsDate[iColumn] && !oReader.IsDBNull(iColumn) ? oReader.GetString(iColumn) : null;
                         oValues[iColumn] = sText == null ? oReader.GetValue(iColumn)
-                            : OleDbCommand.TryParseDate(sText, false, out oDate) ? (object)oDate : sText;
+                            : OleDbCommand.TryParseDate(sText, false, out dDate) ? (object)dDate : sText;
                     }
                     oTable.Rows.Add(oValues);
                 }
