@@ -2,9 +2,11 @@
 // Mono's System.Data.OleDb needs libgda and no Access engine exists on Linux, so these few classes
 // hand the work to SQLite through Mono.Data.Sqlite. The SQL is rewritten where Access SQL and SQLite
 // differ for what this project sends: SELECT TOP n, #date# literals, Yes/No, qualified SET targets in
-// UPDATE. DATETIME columns get the ACCESSDATE collation when their CREATE/ALTER TABLE runs through
-// OleDbCommand, so dates stored as text in several forms compare and sort as dates; Fill reads them
-// back as DateTime and whole numbers as Int32 (Access's Long).
+// UPDATE. DATETIME columns get the ACCESSDATE collation when their CREATE/ALTER TABLE (after any
+// leading "--" comment lines) runs through OleDbCommand, so dates stored as text in several forms
+// compare and sort as dates; TEXT and MEMO columns become SQLite TEXT with the NOCASE collation, so
+// they keep text as typed ("0042") and compare without regard to case, as in Access. Fill reads
+// dates back as DateTime and whole numbers as Int32 (Access's Long).
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
@@ -189,9 +191,11 @@ namespace System.Data.OleDb
                 sText = Regex.Replace(sText, @"(?<![\w.])" + Regex.Escape(oUpdate.Groups[1].Value)
                     + @"\.(?=(\w+|\u0001\d+\u0002)\s*=)", "", eIgnore);
             }
-            if (Regex.IsMatch(sText, @"^\s*(CREATE|ALTER)\s+TABLE\b", eIgnore))
+            if (Regex.IsMatch(sText, @"^(\s*--[^\n]*\n)*\s*(CREATE|ALTER)\s+TABLE\b", eIgnore))
             {
                 sText = Regex.Replace(sText, @"\bDATETIME\b", "DATETIME COLLATE ACCESSDATE", eIgnore);
+                // A column type (before "," or ")"), not a column of that name.
+                sText = Regex.Replace(sText, @"\b(TEXT|MEMO)\b(\s*\(\d+\))?(?=\s*[,)])", "TEXT$2 COLLATE NOCASE", eIgnore);
             }
             return Regex.Replace(sText, "\u0001(\\d+)\u0002", oMatch => oHidden[int.Parse(oMatch.Groups[1].Value)]);
         }

@@ -218,6 +218,9 @@ namespace BRATEZA.Tests
             Assert.Equal(new[] { "pan1" }, Column(m_oDatabase.GetDataTable(TableType.PnlActs, ConditionType.Key, "= '1234'"), "Name"));
             Assert.Equal(new[] { "pan1" }, Column(m_oDatabase.GetDataTable(TableType.PhoneNumbers, ConditionType.Key, "= '555-0199'"), "Name"));
             Assert.Contains("new code", Column(m_oDatabase.GetDataTable(TableType.PanelNotes, ConditionType.Key, "2"), "Memo"));
+            oNotes.Memo = "0042";
+            m_oDatabase.SetRecord(DataType.SystemNotes, oNotes);
+            Assert.Equal("0042", ((CSystemNotesData)m_oDatabase.GetRecord(DataType.SystemNotes, List(oAccount.GUID, 2))).Memo);
             Assert.Equal(new[] { "Alpha 100" }, Column(m_oDatabase.GetDataTable(TableType.FamilyPanels, ConditionType.Key, "= 7"), "Name"));
             Assert.Equal(new[] { "src" }, Column(m_oDatabase.GetDataTable(TableType.PanelType, ConditionType.Key, "19"), "PanelSource"));
             Assert.Equal(new[] { "19" }, Column(m_oDatabase.GetDataTable(TableType.PanelType_TypeID, ConditionType.Key, "Alpha 100"), "PanelTypeID"));

@@ -27,6 +27,8 @@ namespace BRATEZA.Tests
             Assert.True(m_oDatabase.CheckDuplicateRecord(TableType.Enterprise, "O'Brian"));
             m_oDatabase.DeleteRecord(DataType.EnterpriseByName, new ArrayList { "O'Brien" });
             Assert.True(m_oDatabase.CheckDuplicateRecord(TableType.Enterprise, "O'Brien"));
+            CTestDatabase.Insert(DataType.Operator, CDataJobTests.NewOperator("casey"));
+            Assert.False(m_oDatabase.CheckDuplicateRecord(TableType.Operator, "Casey"));
         }
 
         [Fact]
