@@ -194,8 +194,8 @@ namespace System.Data.OleDb
             if (Regex.IsMatch(sText, @"^(\s*--[^\n]*\n)*\s*(CREATE|ALTER)\s+TABLE\b", eIgnore))
             {
                 sText = Regex.Replace(sText, @"\bDATETIME\b", "DATETIME COLLATE ACCESSDATE", eIgnore);
-                // A column type (before "," or ")"), not a column of that name.
-                sText = Regex.Replace(sText, @"\b(TEXT|MEMO)\b(\s*\(\d+\))?(?=\s*[,)])", "TEXT$2 COLLATE NOCASE", eIgnore);
+                // A column type (before ",", ")" or the end), not a column of that name.
+                sText = Regex.Replace(sText, @"\b(TEXT|MEMO)\b(\s*\(\d+\))?(?=\s*([,)]|;?\s*$))", "TEXT$2 COLLATE NOCASE", eIgnore);
             }
             return Regex.Replace(sText, "\u0001(\\d+)\u0002", oMatch => oHidden[int.Parse(oMatch.Groups[1].Value)]);
         }
