@@ -426,6 +426,7 @@ namespace BRATEZA.Tests
             m_oDatabase.DeleteRecord(DataType.EnterpriseByName, List("Acme"));
             Assert.True(m_oDatabase.CheckDuplicateRecord(TableType.Enterprise, "Acme"));
         }
+
         [Fact]
         public void AccessControlLinksAndEditCopies()
         {
