@@ -322,6 +322,11 @@ namespace BRATEZA.DataBaseManager
 
             }
 
+            if (strQuery == string.Empty)
+            {
+                return;
+            }
+
             if (GlobalSettings.CGlobalSettings.DBTypeSQL == false)
             {
                 ExecuteNonQuery(strQuery);
@@ -361,6 +366,7 @@ namespace BRATEZA.DataBaseManager
 			catch (System.Data.SqlClient.SqlException ex)
 			{
 				System.Windows.Forms.MessageBox.Show(ex.Message);
+				throw;
 			}
 		}
         

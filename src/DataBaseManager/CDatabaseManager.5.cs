@@ -222,8 +222,8 @@ namespace BRATEZA.DataBaseManager
                                 "PanelType,Contact,Dataphone,AccountID,VoicePhone,TempPassCode,RomRevision," + 
                                 "UnattendedStatus,EncryptionType,ZoneOffset,EncryptionKeyID,DataLockID,EntID) VALUES(" + 
                                 "'" + SqlText(account.GUID) + "', '" +
-                                account.Name.Replace("'","''") + "', '" + account.PifDataFile.Replace("'","''") + "', '" + account.Description.Replace("'","''") + "', '"+ 
-                                account.CreateDate.ToString(DATE_FORMATTER) + "', '" + account.LastModified.ToString(DATE_FORMATTER) + "', " + lastSendDT + "," +
+                                account.Name.Replace("'","''") + "', '" + account.PifDataFile.Replace("'","''") + "', '" + account.Description.Replace("'","''") + "', "+ 
+                                createDT + ", " + modifyDT + ", " + lastSendDT + "," +
                                 lastReceiveDT + "," + commDT + ",'" + account.Category.Replace("'","''") + "', '" +
                                 account.Address.Replace("'","''") + "', " 
                                 + account.PanelType.ToString() + ", '" + account.Contact.Replace("'","''") + "', '" + account.DataPhone.Replace("'","''") + "', '" +
