@@ -1,12 +1,7 @@
 using System;
 using System.Data.SqlClient;
-using System.Data.OleDb;
 using System.Data;
 using System.Collections;
-using System.ComponentModel;
-using System.Security.Cryptography;
-
-using System.Windows.Forms.VisualStyles;
 
 namespace BRATEZA.DataBaseManager
 {
