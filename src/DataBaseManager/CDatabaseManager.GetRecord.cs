@@ -34,7 +34,7 @@ namespace BRATEZA.DataBaseManager
 		//
 		public object GetRecord(DataType eDataType,object oKey)
 		{
-			string str = "";
+			string sSelectQuery = "";
 			int nRecords = -1;
 			object oKeyParameter = null;
 			BRATEZA.BRATEZATypeLib.IData pData = null; 
@@ -44,7 +44,7 @@ namespace BRATEZA.DataBaseManager
 			{
 				case DataType.Operator:
 				{
-					str = @"SELECT * FROM Operator WHERE GUID = '" + oKey.ToString().Replace("'","''")+"'";
+					sSelectQuery = @"SELECT * FROM Operator WHERE GUID = '" + oKey.ToString().Replace("'","''")+"'";
 					pData = COperatorData.Create();
 					break;
 				}
@@ -53,7 +53,7 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetOperatorFieldforUser",oKey.ToString(),ref pDataSet,255);
 					else
-						str  = "SELECT * FROM Operator WHERE UserName = '" + oKey.ToString().Replace("'","''")+"'";
+						sSelectQuery  = "SELECT * FROM Operator WHERE UserName = '" + oKey.ToString().Replace("'","''")+"'";
 					pData = COperatorData.Create();
 					break;
 				}
@@ -62,7 +62,7 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetTimeWindowInfo",oKey.ToString(),ref pDataSet,100);
 					else
-						str = @" SELECT GUID as KeyValue,Name,StartTime as StartTime,StopTime,Status,Type,Description,DayOfWeek FROM TimeWindows WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
+						sSelectQuery = @" SELECT GUID as KeyValue,Name,StartTime as StartTime,StopTime,Status,Type,Description,DayOfWeek FROM TimeWindows WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
 					pData = CTimeWindowData.Create();
 					break;
 				}
@@ -71,7 +71,7 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetHistoryInfo",oKey.ToString(),ref pDataSet,255);
 					else
-						str = @"SELECT History.*, History.GUID as KeyValue, Panel.PanelType FROM Panel RIGHT JOIN History ON Panel.GUID = History.PanelGUID WHERE History.GUID = '" + oKey.ToString().Replace("'","''") + "'";
+						sSelectQuery = @"SELECT History.*, History.GUID as KeyValue, Panel.PanelType FROM Panel RIGHT JOIN History ON Panel.GUID = History.PanelGUID WHERE History.GUID = '" + oKey.ToString().Replace("'","''") + "'";
 					pData = CHistoryData.Create();
 					break;
 				}
@@ -80,7 +80,7 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetPanelAccountRecord",oKey.ToString(),ref pDataSet,255);
 					else
-						str = "SELECT Panel.*, PanelTypes.PanelSource, PanelTypes.Name AS Type, WorkList.GUID AS WorkListGUID, WorkList.TimeWindowGUID, WorkList.ProcessDate, WorkList.Priority, WorkList.ActionMask, WorkList.Status, PanelNotes.Memo FROM ((Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) INNER JOIN PanelTypes ON Panel.PanelType = PanelTypes.PanelTypeID) LEFT JOIN PanelNotes ON (Panel.GUID = PanelNotes.PanelGUID AND PanelNotes.NoteTypeID = 2) " +
+						sSelectQuery = "SELECT Panel.*, PanelTypes.PanelSource, PanelTypes.Name AS Type, WorkList.GUID AS WorkListGUID, WorkList.TimeWindowGUID, WorkList.ProcessDate, WorkList.Priority, WorkList.ActionMask, WorkList.Status, PanelNotes.Memo FROM ((Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) INNER JOIN PanelTypes ON Panel.PanelType = PanelTypes.PanelTypeID) LEFT JOIN PanelNotes ON (Panel.GUID = PanelNotes.PanelGUID AND PanelNotes.NoteTypeID = 2) " +
 							"WHERE (Panel.GUID='" + oKey.ToString().Replace("'","''") + "');";
 					pData = CAccountData.Create();
 					break;
@@ -90,7 +90,7 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetActivityInfo",oKey.ToString(),ref pDataSet,255);
 					else
-						str = @"SELECT * FROM Activity WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
+						sSelectQuery = @"SELECT * FROM Activity WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
 					pData = CActivityData.Create();
 					break;
 				}
@@ -113,7 +113,7 @@ namespace BRATEZA.DataBaseManager
 					}
 					else
 					{
-						str = @"SELECT * FROM PanelNotes WHERE PanelGUID = '" + oValues[0].ToString().Replace("'","''") + "' AND NoteTypeID = ?;";
+						sSelectQuery = @"SELECT * FROM PanelNotes WHERE PanelGUID = '" + oValues[0].ToString().Replace("'","''") + "' AND NoteTypeID = ?;";
 						oKeyParameter = oValues[1];
 					}
 
@@ -126,61 +126,61 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 					{
 						if (oValues.Count == 1)
-							str = @"SELECT * FROM OperatorLinks WHERE Caption = N'" + oValues[0].ToString().Replace("'","''") + "'";
+							sSelectQuery = @"SELECT * FROM OperatorLinks WHERE Caption = N'" + oValues[0].ToString().Replace("'","''") + "'";
 						else
-							str = @"SELECT * FROM OperatorLinks WHERE Caption = N'" + oValues[0].ToString().Replace("'","''") + "' AND OperatorGUID = '" + oValues[1].ToString().Replace("'","''") + "'";
+							sSelectQuery = @"SELECT * FROM OperatorLinks WHERE Caption = N'" + oValues[0].ToString().Replace("'","''") + "' AND OperatorGUID = '" + oValues[1].ToString().Replace("'","''") + "'";
 					}
 					else
 					{
 						if (oValues.Count == 1)
-							str = @"SELECT * FROM OperatorLinks WHERE Caption = '" + oValues[0].ToString().Replace("'","''") + "'";
+							sSelectQuery = @"SELECT * FROM OperatorLinks WHERE Caption = '" + oValues[0].ToString().Replace("'","''") + "'";
 						else
-							str = @"SELECT * FROM OperatorLinks WHERE Caption = '" + oValues[0].ToString().Replace("'","''") + "' AND OperatorGUID = '" + oValues[1].ToString().Replace("'","''") + "'";
+							sSelectQuery = @"SELECT * FROM OperatorLinks WHERE Caption = '" + oValues[0].ToString().Replace("'","''") + "' AND OperatorGUID = '" + oValues[1].ToString().Replace("'","''") + "'";
 					}
 					pData = CLinksData.Create();
 					break;
 				}
 				case DataType.Enterprise:
 				{
-					str = @"SELECT * FROM Enterprise WHERE EntId= " + (CGlobalSettings.DBTypeSQL ? "@Key" : "?");
+					sSelectQuery = @"SELECT * FROM Enterprise WHERE EntId= " + (CGlobalSettings.DBTypeSQL ? "@Key" : "?");
 					oKeyParameter = oKey;
 					pData = CEnterpriseData.Create();
 					break;
 				}
 				case DataType.EnterpriseAccounts:
 				{
-					str = @"SELECT Panel.*, PanelTypes.PanelSource, PanelTypes.Name AS Type, WorkList.GUID AS WorkListGUID, WorkList.TimeWindowGUID, WorkList.ProcessDate, WorkList.Priority, WorkList.ActionMask, WorkList.Status, PanelNotes.Memo FROM ((Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) LEFT JOIN PanelTypes ON Panel.PanelType = PanelTypes.PanelTypeID) LEFT JOIN PanelNotes ON Panel.GUID = PanelNotes.PanelGUID " + oKey.ToString();
+					sSelectQuery = @"SELECT Panel.*, PanelTypes.PanelSource, PanelTypes.Name AS Type, WorkList.GUID AS WorkListGUID, WorkList.TimeWindowGUID, WorkList.ProcessDate, WorkList.Priority, WorkList.ActionMask, WorkList.Status, PanelNotes.Memo FROM ((Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) LEFT JOIN PanelTypes ON Panel.PanelType = PanelTypes.PanelTypeID) LEFT JOIN PanelNotes ON Panel.GUID = PanelNotes.PanelGUID " + oKey.ToString();
 					pData = CAccountData.Create();
 					break;
 				}
 				case DataType.User:
 				{
-					str =@"SELECT * FROM Users " + oKey.ToString();
+					sSelectQuery =@"SELECT * FROM Users " + oKey.ToString();
 					pData = CUserData.Create();
 					break;
 				}
 				case DataType.User_UserGrp:
 				{
-					str =@"SELECT * FROM UserGroup " + oKey.ToString();
+					sSelectQuery =@"SELECT * FROM UserGroup " + oKey.ToString();
 					pData = CUserGroupData.Create();
 					break;
 				}
 				case DataType.Holiday:
 				{
-					str =@"SELECT * FROM Holiday " + oKey.ToString();
+					sSelectQuery =@"SELECT * FROM Holiday " + oKey.ToString();
 					pData = CHolidayData.Create();
 					break;
 				}
 				case DataType.Schedule:
 				{
-					str = @"SELECT * FROM Schedule WHERE SkdId =  " + (CGlobalSettings.DBTypeSQL ? "@Key" : "?");
+					sSelectQuery = @"SELECT * FROM Schedule WHERE SkdId =  " + (CGlobalSettings.DBTypeSQL ? "@Key" : "?");
 					oKeyParameter = oKey;
 					pData = CScheduleData.Create();
 					break;
 				}
 				case DataType.UserGroup:
 				{
-					str = @"SELECT * FROM UserGroup " + oKey.ToString();
+					sSelectQuery = @"SELECT * FROM UserGroup " + oKey.ToString();
 					pData = CUserGroupData.Create();
 					break;
 				}
@@ -189,26 +189,26 @@ namespace BRATEZA.DataBaseManager
 					if(CGlobalSettings.DBTypeSQL)
 						nRecords = ExecuteProcedure("NET_GetPanelAccounts",oKey.ToString(),ref pDataSet,255);
 					else
-						str = @"SELECT * FROM tPnlActs Where AreaNumber = 1 AND PanelGUID =  '" + oKey.ToString().Replace("'","''")+"'";
+						sSelectQuery = @"SELECT * FROM tPnlActs Where AreaNumber = 1 AND PanelGUID =  '" + oKey.ToString().Replace("'","''")+"'";
 					pData = CPnlAcctsData.Create();
 					break;
 				}
 				case DataType.PanelByName:
 				{
 					System.Collections.ArrayList oValues = (System.Collections.ArrayList)oKey;
-					str = @"SELECT Panel.GUID, PifDataFile, WorkList.GUID AS WorkListGUID FROM (Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) where Name = '" + oValues[0].ToString().Replace("'","''") + "' AND Category = '" + Convert.ToString(oValues[1]).Replace("'","''") + "'";
+					sSelectQuery = @"SELECT Panel.GUID, PifDataFile, WorkList.GUID AS WorkListGUID FROM (Panel LEFT JOIN WorkList ON Panel.GUID = WorkList.PanelGUID) where Name = '" + oValues[0].ToString().Replace("'","''") + "' AND Category = '" + Convert.ToString(oValues[1]).Replace("'","''") + "'";
 					pData = CPanelSelectedFieldsData.Create();
 					break;
 				}
 				case DataType.UOM_PanelSettings:
 					{
-						str = "SELECT * FROM UOM_PnlSettings WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
+						sSelectQuery = "SELECT * FROM UOM_PnlSettings WHERE GUID = '" + oKey.ToString().Replace("'","''") + "'";
 						pData = CUOMData.Create();
 						break;
 					}
 				case DataType.tblVersion:
 					{
-						str = "SELECT * FROM tblVersion";
+						sSelectQuery = "SELECT * FROM tblVersion";
 						pData = CVersionData.Create();
 						break;
 					}
@@ -226,7 +226,7 @@ namespace BRATEZA.DataBaseManager
 							nRecords = m_oSQLServerDataAdapter.Fill(pDataSet);
 						}
 						else
-							str = "SELECT * FROM tblActivityLogSize";
+							sSelectQuery = "SELECT * FROM tblActivityLogSize";
 						pData = CActivityLogSize.Create();
 						break;
 					}
@@ -238,7 +238,7 @@ namespace BRATEZA.DataBaseManager
 				if(!CGlobalSettings.DBTypeSQL)
 				{
 					m_oOleDbServerCommand.CommandType = System.Data.CommandType.Text;
-					m_oOleDbServerCommand.CommandText = str;
+					m_oOleDbServerCommand.CommandText = sSelectQuery;
 					m_oOleDbServerCommand.Parameters.Clear();
 					if(oKeyParameter != null)
 						m_oOleDbServerCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("?", oKeyParameter));
@@ -253,7 +253,7 @@ namespace BRATEZA.DataBaseManager
 					&& eDataType != DataType.SystemNotes && eDataType != DataType.tblActivityLogSize)
 				{
 					m_oSQLServerCommand.CommandType = System.Data.CommandType.Text;
-					m_oSQLServerCommand.CommandText = str;
+					m_oSQLServerCommand.CommandText = sSelectQuery;
 					m_oSQLServerCommand.Parameters.Clear();
 					if(oKeyParameter != null)
 						m_oSQLServerCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@Key", oKeyParameter));

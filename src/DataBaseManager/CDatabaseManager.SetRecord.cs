@@ -9,8 +9,6 @@ namespace BRATEZA.DataBaseManager
     {
     #region Set Records
 
-        #region Operator
-
         public System.Int32 SetRecord(DataType eDataType, object oRecord)
         {
             int nRecordsAffected = 0;
@@ -581,16 +579,16 @@ namespace BRATEZA.DataBaseManager
                 break;
 
             case DataType.EnterpriseAccounts:
-                DataStorage.CAccountData enterprise1 = (DataStorage.CAccountData)oRecord;
+                DataStorage.CAccountData enterpriseAccount = (DataStorage.CAccountData)oRecord;
                 if (GlobalSettings.CGlobalSettings.DBTypeSQL)
                 {
-                    sSQL = "UPDATE Panel SET Panel.EntId = " + enterprise1.EntID +
-                    " WHERE Panel.Name = N'" + enterprise1.Name.Replace("'", "''") + "' AND Panel.Category = 'U';";
+                    sSQL = "UPDATE Panel SET Panel.EntId = " + enterpriseAccount.EntID +
+                    " WHERE Panel.Name = N'" + enterpriseAccount.Name.Replace("'", "''") + "' AND Panel.Category = 'U';";
                 }
                 else
                 {
-                    sSQL = "UPDATE Panel SET Panel.EntId = " + enterprise1.EntID +
-                        " WHERE Panel.Name = '" + enterprise1.Name.Replace("'", "''") + "' AND Panel.Category = 'U';";
+                    sSQL = "UPDATE Panel SET Panel.EntId = " + enterpriseAccount.EntID +
+                        " WHERE Panel.Name = '" + enterpriseAccount.Name.Replace("'", "''") + "' AND Panel.Category = 'U';";
                 }
 
                 break;
@@ -900,8 +898,6 @@ namespace BRATEZA.DataBaseManager
                 }
             return nRecordsAffected;
         }
-
-        #endregion
 
     #endregion
     }

@@ -243,7 +243,7 @@ namespace BRATEZA.DataBaseManager
             this.InitializeScreenText();
             
             string strDetails = "";
-            string strDetails1 = "";
+            string strInnerMessages = "";
             // Dropping the previous comment dialog stops a comment from an earlier error being
             // logged with this one.
             m_oComment = null;
@@ -257,18 +257,18 @@ namespace BRATEZA.DataBaseManager
             {
                 // Prepending puts the innermost message first. For outer A wrapping B wrapping C,
                 // the details read "C", then "B".
-                strDetails1 = ex.Message + "\r\n" + strDetails1;
+                strInnerMessages = ex.Message + "\r\n" + strInnerMessages;
                 ex = ex.InnerException;
             }
-            if(strDetails1 == ""){
-                strDetails1 = m_oResourceManger.GetResourceString("R5M_ERRORLOG_6","No additional details available");
+            if(strInnerMessages == ""){
+                strInnerMessages = m_oResourceManger.GetResourceString("R5M_ERRORLOG_6","No additional details available");
             }
             // The audit record's detailed description is the outer stack trace, not the inner
             // messages shown in the details box.
             strDetails = oException.StackTrace;
             gbDetails.Visible = false;
             this.lblErrorMessage.Text = oException.Message ;
-            this.txtDetails.Text = strDetails1;
+            this.txtDetails.Text = strInnerMessages;
             // Always opens collapsed, whatever state the details box was left in last time.
             this.Height = 232;
             this.ShowDialog();
