@@ -121,7 +121,7 @@ namespace BRATEZA.DataBaseManager
                      else
                      {
                          strDateTime = "#";                         
-                         strConditions = oCondition[1].ToString().Replace(".", "/").ToString();
+                         strConditions = oCondition[1].ToString().Replace(".", "/");
                      }
                     strQuery = "DELETE FROM Activity WHERE Activity.CreateDate <= " + strDateTime + strConditions + strDateTime;
                     break;
@@ -350,7 +350,7 @@ namespace BRATEZA.DataBaseManager
 				m_oSQLServerCommand = new System.Data.SqlClient.SqlCommand(ProcedureName, m_oSQLServerConnection);
 				m_oSQLServerCommand.CommandType = CommandType.StoredProcedure;
 				SqlParameter oCondition = m_oSQLServerCommand.Parameters.Add("@condition", SqlDbType.NVarChar, 255);
-				oCondition.Value = Condition.ToString();
+				oCondition.Value = Condition;
 
 				if (m_oSQLServerCommand.Connection.State == ConnectionState.Closed)
 				{
@@ -367,17 +367,15 @@ namespace BRATEZA.DataBaseManager
         
         private int ExecuteProcedure(string ProcedureName, string Condition, ref DataSet oDataSet, int datatypeLength)
         {
-            int res = 0;
             try
             {
                 m_oSQLServerCommand = new System.Data.SqlClient.SqlCommand(ProcedureName, m_oSQLServerConnection);
                 m_oSQLServerCommand.CommandType = CommandType.StoredProcedure;
                 SqlParameter oCondition = m_oSQLServerCommand.Parameters.Add("@condition", SqlDbType.NVarChar, datatypeLength);
-                oCondition.Value = Condition.ToString();
+                oCondition.Value = Condition;
 
                 m_oSQLServerDataAdapter = new System.Data.SqlClient.SqlDataAdapter(m_oSQLServerCommand);
-                res = m_oSQLServerDataAdapter.Fill(oDataSet);
-                return res;
+                return m_oSQLServerDataAdapter.Fill(oDataSet);
             }
             catch (Exception ex)
             {

@@ -38,13 +38,11 @@ namespace BRATEZA.DataBaseManager
                                 tw.GUID + "','" + 
                                 tw.WindowName.Replace("'","''") + "','" + tw.Description.Replace("'","''") + "','" +
                                 tw.StartTime.ToString(TIME_FORMATTER) +
-                                "', '" + (tw.EndTime.ToString(TIME_FORMATTER)) + "', " +
+                                "', '" + tw.EndTime.ToString(TIME_FORMATTER) + "', " +
                                 tw.Type.ToString()+ ", " + tw.Status.ToString() + ", " + tw.DayOfWeek.ToString() +
                                 ") ";
                         }
-                        
-                        tw.WindowName.Replace("'","''");
-                                                
+
                         break;
                     }
                     case DataType.Account:	
@@ -315,7 +313,7 @@ namespace BRATEZA.DataBaseManager
                             pnUserName.Value = opData.UserName; 
 
                             SqlParameter pnPassword = m_oSQLServerCommand.Parameters.Add("@Password", SqlDbType.NVarChar, 50);
-                            pnPassword.Value = this.m_oEncryption.EncryptString(opData.Password).ToString(); 
+                            pnPassword.Value = this.m_oEncryption.EncryptString(opData.Password); 
 
                             SqlParameter pnCreateDate = m_oSQLServerCommand.Parameters.Add("@createdate", SqlDbType.DateTime);
                             pnCreateDate.Value = opData.CreateDate; 
@@ -853,7 +851,7 @@ namespace BRATEZA.DataBaseManager
                         {
                             sSQLInsert = "INSERT INTO tblDataLock( ID, Type, [Value], Name) VALUES('" +
                                 dlData.ID + "','" + dlData.Type + "','" + dlData.Value +
-                                "', '" + dlData.Name.ToString().Replace("'","''") + "');";
+                                "', '" + dlData.Name.Replace("'","''") + "');";
                         }
 						
 						break;
@@ -864,7 +862,7 @@ namespace BRATEZA.DataBaseManager
                         BRATEZA.DataStorage.CSecurity secData = (BRATEZA.DataStorage.CSecurity)oRecord;
 
                         sSQLInsert = "INSERT INTO tSecurity(ID, SettingName, MinLevel) VALUES('" +
-                            secData.SecurityID + "','" + secData.SecurityName.ToString().Replace("'","''") + "', '" +
+                            secData.SecurityID + "','" + secData.SecurityName.Replace("'","''") + "', '" +
                             secData.MinimumLevel +"');";
 						
 						break;
@@ -893,18 +891,18 @@ namespace BRATEZA.DataBaseManager
 							sSQLInsert = "INSERT INTO History( [GUID],  EventID, EventDate, PanelGUID,  " +
 								"AccountNum, AreaNum, Details, CreateDate, EventName, PanelName) VALUES('" +
 								SqlText(historyData.HistoryID) + "','" + SqlText(historyData.EventID) + "', " + eventDT + ", '" +
-								SqlText(historyData.PanelGUID) + "', '" + historyData.AccountNum.ToString().Replace("'","''") + "', '" +
-								SqlText(historyData.AreaNum) + "',N'" + historyData.Details.ToString().Replace("'","''") + "', " + createDT + ", '" +
-								historyData.EventName.ToString().Replace("'","''") + "',N'" + historyData.PanelName.ToString().Replace("'","''") + "');";
+								SqlText(historyData.PanelGUID) + "', '" + historyData.AccountNum.Replace("'","''") + "', '" +
+								SqlText(historyData.AreaNum) + "',N'" + historyData.Details.Replace("'","''") + "', " + createDT + ", '" +
+								historyData.EventName.Replace("'","''") + "',N'" + historyData.PanelName.Replace("'","''") + "');";
 						}
 						else
 						{
 							sSQLInsert = "INSERT INTO History( [GUID],  EventID, EventDate, PanelGUID,  " +
 								"AccountNum, AreaNum, Details, CreateDate, EventName, PanelName) VALUES('" +
                                 SqlText(historyData.HistoryID) + "','" + SqlText(historyData.EventID) + "', " + eventDT + ", '" +
-								SqlText(historyData.PanelGUID) + "', '" + historyData.AccountNum.ToString().Replace("'","''") + "', '" +
-								SqlText(historyData.AreaNum) + "','" + historyData.Details.ToString().Replace("'","''") + "', " + createDT + ", '" +
-								historyData.EventName.ToString().Replace("'","''") + "', '" + historyData.PanelName.ToString().Replace("'","''") + "');";
+								SqlText(historyData.PanelGUID) + "', '" + historyData.AccountNum.Replace("'","''") + "', '" +
+								SqlText(historyData.AreaNum) + "','" + historyData.Details.Replace("'","''") + "', " + createDT + ", '" +
+								historyData.EventName.Replace("'","''") + "', '" + historyData.PanelName.Replace("'","''") + "');";
 						}
 						
                         break;

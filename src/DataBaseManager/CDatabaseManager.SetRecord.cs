@@ -474,8 +474,8 @@ namespace BRATEZA.DataBaseManager
                 else
                 {
                     sSQL = "UPDATE tblEncryptionKey " +
-                           "SET tblEncryptionKey.Name = '" + edEncryptionData.Name.ToString().Replace("'", "''") +
-                           "', tblEncryptionKey.Value = '" + edEncryptionData.Value.ToString().Replace("'", "''") + "' WHERE tblEncryptionKey.ID = " + edEncryptionData.ID + ";";
+                           "SET tblEncryptionKey.Name = '" + edEncryptionData.Name.Replace("'", "''") +
+                           "', tblEncryptionKey.Value = '" + edEncryptionData.Value.Replace("'", "''") + "' WHERE tblEncryptionKey.ID = " + edEncryptionData.ID + ";";
                 }
                 break;
 

@@ -437,7 +437,7 @@ namespace BRATEZA.DataBaseManager
 				{
                     switch (eTableType)
                     {
-                        case (TableType.Activity):
+                        case TableType.Activity:
                         case TableType.Links:
                         case TableType.PanelAccountFilter:
                         case TableType.PanelFilter_PanelType:
