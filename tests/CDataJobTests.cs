@@ -10,7 +10,7 @@ using Xunit;
 namespace BRATEZA.Tests
 {
     /// <summary>
-    /// One test a data job of ../shared/jobs.md: a round trip through the calls the job names,
+    /// One test for each data task: a round trip through the calls the task makes,
     /// reading back what the database holds.
     /// </summary>
     public class CDataJobTests
